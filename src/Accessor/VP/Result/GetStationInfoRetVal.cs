@@ -1,0 +1,56 @@
+namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.VP.Result
+{
+    using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.Args;
+    using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.Result;
+    using System;
+    using System.Runtime.Serialization;
+
+        /// <summary>
+        /// GetStationInfo メソッドの返り値。
+        /// </summary>
+        [DataContract]
+        public class GetStationInfoRetVal : XMLRetValBase
+        {
+            /// <summary>
+            /// 添付情報。
+            /// </summary>
+            /// <para>返却される XML は、必要に応じて分割して複数の文書となります。添付情報には、2つ目以降の XML 文書が入ります。</para>
+            [DataMember]
+            public AttachmentsDictionary Attachments { get; set; }
+
+            /// <summary>
+            /// GetStationInfo メソッドの返り値を初期化します。
+            /// </summary>
+            public GetStationInfoRetVal()
+                : this(string.Empty)
+            {
+            }
+
+            /// <summary>
+            /// GetStationInfo メソッドの返り値を初期化します。
+            /// </summary>
+            /// <param name="xml">このインスタンスのプロパティ（XML）を初期化する文字列。</param>
+            public GetStationInfoRetVal(string xml)
+                : this(xml, new AttachmentsDictionary())
+            {
+            }
+
+            /// <summary>
+            /// GetStationInfo メソッドの返り値を初期化します。
+            /// </summary>
+            /// <param name="xml">このインスタンスのプロパティ（XML）を初期化する文字列。</param>
+            /// <param name="attachments">添付情報。</param>
+            public GetStationInfoRetVal(string xml, AttachmentsDictionary attachments)
+                : base(xml)
+            {
+                // Callers may then iterate Attachments without a null check, as long as the object
+                // was built through a constructor.
+                if (attachments == null)
+                {
+                    throw new ArgumentNullException("attachments");
+                }
+
+                this.Attachments = attachments;
+            }
+        }
+}
