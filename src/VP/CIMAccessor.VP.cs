@@ -4,6 +4,7 @@ using System.Linq;
 
 using Welbetor.IA.iPCS.ChronusENG;
 using Welbetor.IA.iPCS.ChronusENG.Log;
+using Welbetor.IA.iPCS.ChronusENG.CIMAgent.Utility;
 using Welbetor.IA.iPCS.ChronusENG.CIMAgent.Utility.XML;
 using Welbetor.IA.iPCS.ChronusENG.CIMAccessor;
 using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.DataModel;
