@@ -361,6 +361,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
                     {
                         EnumIdNamePair<AdditionalDataType> idNamePair = ConvertAdditionalDataType2EnumIdNamePair(additionalDataType);
                         GetHISInfoRetVal result = accessor.GetHISInfo(new GetHISInfoArgs(adServerIPAddress, projectId, ipAddress, idNamePair));
+                        accessor.Dispose();
                         xml = result.XML;
                         attachments = result.Attachments;
                         additionalData = MergeAdditionalDataToAll(result.AdditionalData);
@@ -423,6 +424,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
                         GetStationPCInfoRetVal result = accessor.GetStationPCInfo(
                             new GetStationPCInfoArgs(adServerIPAddress, projectId, type, ipAddress, proxyIpAddress,
                                                                        CreateArgumentXml(domainNumber, stationNumber, null, mode), idNamePair));
+                        accessor.Dispose();
                         xml = result.XML;
                         // If the later merge throws, attachments keeps the service value while
                         // additionalData stays at its initial ALL-only value.
@@ -481,6 +483,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
                             new GetStationInfoArgs(adServerIPAddress, projectId, type,
                                 CreateArgumentXml(domainNumber, stationNumber, null, mode),
                                 proxyIpAddress));
+                        accessor.Dispose();
                         xml = result.XML;
                         attachments = result.Attachments;
                     }
@@ -541,6 +544,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
                             new GetFCSInfoArgs(adServerIPAddress, projectId,
                                 CreateArgumentXml(domainNumber, stationNumber, modules, mode),
                                 proxyIpAddress));
+                        accessor.Dispose();
                         xml = result.XML;
                         attachments = result.Attachments;
                     }
