@@ -23,7 +23,8 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor
         /// <param name="binding">バインディング。</param>
         public void GetCIMAccessorBinding(out int port, out NetTcpBinding binding)
         {
-            string directory = Path.GetDirectoryName(typeof(CIMAgentConfiguration4Client).Assembly.Location);
+            // CodeBase is where the assembly was loaded from, also when a host runs a shadow copy.
+            string directory = Path.GetDirectoryName(new Uri(typeof(CIMAgentConfiguration4Client).Assembly.CodeBase).LocalPath);
             XmlDocument document = new XmlDocument();
             document.Load(Path.Combine(directory, FileName));
             XmlElement element = (XmlElement)document.SelectSingleNode("/CIMAgentConfiguration4Client/CIMAccessor");
