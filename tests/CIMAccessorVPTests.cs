@@ -5,10 +5,14 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Tests
     using System.Linq;
     using System.ServiceModel;
     using System.Xml.Linq;
+    using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.Args;
+    using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.VP;
+    using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.VP.Args;
     using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.DataModel;
     using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.StandIn;
     using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP;
     using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.DataModel;
+    using Welbetor.IA.iPCS.ChronusENG.CIMAgent.Utility;
     using Xunit;
 
     /// <summary>
@@ -166,6 +170,21 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Tests
             Assert.Equal("eOtherServiceError", (string)root.Attribute("Status"));
             Assert.Empty(root.Elements());
             Assert.Empty(additionalData[AdditionalDataType.ALL]);
+        }
+
+        /// <summary>
+        /// A fault from the service method is a method failure, not a connection failure.
+        /// </summary>
+        [Fact]
+        public void ServiceAccessor_WithServiceFault_ThrowsInternalError()
+        {
+            ICIMAccessorServiceAccessorVP serviceAccessor = new CIMAccessorServiceAccessorFactoryVP().GetAccessor();
+            var args = new GetStationInfoArgs("localhost", new ProjectId("P1"), StationTypeVP.FCS, new XmlFormattedVariables("<Other/>"), "127.0.0.1");
+
+            CIMException ex = Assert.Throws<CIMException>(() => serviceAccessor.GetStationInfo(args));
+
+            Assert.Equal(ErrorCodeDetailCIMAgent.InternalError, ex.ErrorCodeDetail);
+            Assert.IsAssignableFrom<FaultException>(ex.InnerException);
         }
     }
 

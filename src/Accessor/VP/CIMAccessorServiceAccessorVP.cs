@@ -279,7 +279,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.VP
                                         string.Format("{0} is failed. (PermissionError)", name),
                                         innerException);
                                 }
-                                else if (innerException is CommunicationException)
+                                else if (innerException is CommunicationException && !(innerException is FaultException))
                                 {
                                     // Only this branch retries. Passing false and calling CountUp
                                     // before continue is what advances the checker toward giving
@@ -318,7 +318,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.VP
                                 }
                                 else
                                 {
-                                    // その他エラー
+                                    // その他エラー（Faultの場合など）
                                     this.Dispose();
                                     this.logger.Error(string.Format("{0} is failed.", name), innerException);
                                     throw new CIMException(
@@ -341,7 +341,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.VP
                         }
                         catch (Exception ex)
                         {
-                            // WCFの通信エラー以外の例外（Faultの場合など）
+                            // WCFの通信エラー以外の例外
                             this.Dispose();
                             this.logger.Error(string.Format("{0} is failed.", name), ex);
                             throw new CIMException(
