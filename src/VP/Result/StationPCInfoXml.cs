@@ -81,7 +81,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.Result
                         WriteElementString("OSName", "WmiInfo", new string[] { @"//Win32_OperatingSystem/Caption/text()", @"//Win32_OperatingSystem/CSDVersion/text()" });
                         WriteElementString("OSVersion", "WmiInfo", @"//Win32_OperatingSystem/Version/text()");
                         WriteElementDateTime("InstallDate", "WmiInfo", @"//Win32_OperatingSystem/InstallDate/text()");
-                        WriteElementDateTime("OSArchitecture", "WmiInfo", @"//Win32_OperatingSystem/OSArchitecture/text()");
+                        WriteElementString("OSArchitecture", "WmiInfo", @"//Win32_OperatingSystem/OSArchitecture/text()");
 
                         this.WriteSecurityInformation();
                         this.WriteNetworkInformation();
