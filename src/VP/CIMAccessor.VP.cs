@@ -51,19 +51,19 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
         /// VTRIONトレイン IOM用
         /// </summary>
         /// <created>2012/10/02</created>
-        private const int VPTraionIOM = 1;
+        private const int VPTrainIOM = 1;
 
         /// <summary>
         /// VTRIONトレイン IOM2用
         /// </summary>
         /// <created>2012/10/02</created>
-        private const int VPTraionIOM2 = 2;
+        private const int VPTrainIOM2 = 2;
 
         /// <summary>
         /// VTRIONトレイン NIU用
         /// </summary>
         /// <created>2012/10/09</created>
-        private const int VPTraionNIU = 2;
+        private const int VPTrainNIU = 2;
 
         /// <summary>
         /// 実行に失敗した場合に生成するエラーXML文字列を作成します。
@@ -116,7 +116,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
                     WriteIOMList(domainNumber, stationNumber, vpModules.IOMList, writer);
                     WriteIOM2List(domainNumber, stationNumber, vpModules.IOM2List, writer);
                     //NIUのトレインの既定値は 2(VTRION の「NIU-W」拡張バージョンファイル) を渡す
-                    WriteNIUList(domainNumber, stationNumber, vpModules.NIUList, writer, VPTraionNIU);
+                    WriteNIUList(domainNumber, stationNumber, vpModules.NIUList, writer, VPTrainNIU);
                 }
                 writer.WriteEndElement(); //</Modules>
                 writer.WriteEndElement(); //</RevInfArguments> 
@@ -165,7 +165,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
                 // Terminal and display type are always sent as fixed values for every module.
                 writer.WriteAttributeString("TerminalNumber", "1");
                 writer.WriteAttributeString("DisplayType", "0");
-                writer.WriteAttributeString("Train", VPTraionIOM.ToString());
+                writer.WriteAttributeString("Train", VPTrainIOM.ToString());
 
                 writer.WriteEndElement(); //</IOM>
             }
@@ -195,7 +195,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
                 writer.WriteAttributeString("SlotNumber", address.SlotNumber.ToString());
                 writer.WriteAttributeString("TerminalNumber", "1");
                 writer.WriteAttributeString("DisplayType", "0");
-                writer.WriteAttributeString("Train", VPTraionIOM2.ToString());
+                writer.WriteAttributeString("Train", VPTrainIOM2.ToString());
 
                 writer.WriteEndElement(); //</IOM2>
             }
