@@ -40,7 +40,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
         /// ProjectID
         /// </summary>
         /// <created>2012/07/13</created>
-        private Welbetor.IA.iPCS.ChronusENG.ProjectId projectId;
+        private ProjectId projectId;
         /// <summary>
         /// ロガー
         /// </summary>
@@ -137,9 +137,9 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
         /// <param name="addresses">IOMのリスト</param>
         /// <param name="writer">XMLライター</param>
         /// <created>2012/07/13</created>
-        private static void WriteIOMList(int domainNumber, int stationNumber, List<Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.DataModel.IOMAddress> addresses, IXmlWriterWithEncoding writer)
+        private static void WriteIOMList(int domainNumber, int stationNumber, List<IOMAddress> addresses, IXmlWriterWithEncoding writer)
         {
-            foreach (Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.DataModel.IOMAddress address in addresses)
+            foreach (IOMAddress address in addresses)
             {
                 writer.WriteStartElement("IOM");
                 // A unit number of zero or less means the address has no unit, so the unit part is
@@ -179,9 +179,9 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
         /// <param name="addresses">IOMのリスト</param>
         /// <param name="writer">XMLライター</param>
         /// <created>2012/10/02</created>
-        private static void WriteIOM2List(int domainNumber, int stationNumber, List<Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.DataModel.IOM2Address> addresses, IXmlWriterWithEncoding writer)
+        private static void WriteIOM2List(int domainNumber, int stationNumber, List<IOM2Address> addresses, IXmlWriterWithEncoding writer)
         {
-            foreach (Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.DataModel.IOM2Address address in addresses)
+            foreach (IOM2Address address in addresses)
             {
                 writer.WriteStartElement("IOM2");
                 // Unlike IOM, the unit number is always written, including zero.
@@ -209,9 +209,9 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
         /// <param name="addresses">IOMのリスト</param>
         /// <param name="writer">XMLライター</param>
         /// <created>2012/10/02</created>
-        private static void WriteNIUList(int domainNumber, int stationNumber, List<Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.DataModel.NIUAddressVP> addresses, IXmlWriterWithEncoding writer, int train)
+        private static void WriteNIUList(int domainNumber, int stationNumber, List<NIUAddressVP> addresses, IXmlWriterWithEncoding writer, int train)
         {
-            foreach (Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.DataModel.NIUAddressVP address in addresses)
+            foreach (NIUAddressVP address in addresses)
             {
                 writer.WriteStartElement("NIU");
                 // Example: node 1, position "L" gives "NIU-1-L-RevInf".
@@ -276,7 +276,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
             // ALL is expanded into the OR of every other member, so the request names the concrete
             // categories rather than the ALL value. Example: members 1, 2, 4 and ALL give 1|2|4 =
             // 7.
-            AdditionalDataType setAdditionalDataType = ((AdditionalDataType)0);
+            AdditionalDataType setAdditionalDataType = 0;
 
             // This relies on every member other than ALL being a distinct bit; overlapping members
             // would still be ORed together without complaint.
