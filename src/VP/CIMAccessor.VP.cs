@@ -9,6 +9,7 @@ using Welbetor.IA.iPCS.ChronusENG.CIMAgent.Utility.XML;
 using Welbetor.IA.iPCS.ChronusENG.CIMAccessor;
 using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.DataModel;
 using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.DataModel;
+using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.DatabuildAccessVP;
 using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.Args;
 using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.VP;
 using Welbetor.IA.iPCS.ChronusENG.CIMAccessor.Accessor.VP.Args;
@@ -91,7 +92,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP
         {
             using (IXmlWriterWithEncoding writer = new XmlWriterWithEncoding())
             {
-                writer.WriteStartElement("RevInfArguments");
+                writer.WriteStartElement(DatabuildAccessArgVP.AccessInfo);
                 // The receiving side reads this format revision; change it only together with that
                 // side.
                 writer.WriteAttributeString("Revision", "R1.03.00");
