@@ -174,9 +174,9 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.Result
                     }
                     // CloseXmlWriter gives back the finished XML, which UpdateRootStatus may then
                     // change before it is returned.
-                    string rootStatus = CloseXmlWriter();
-                    UpdateRootStatus(ref rootStatus);
-                    return rootStatus;
+                    string xml = CloseXmlWriter();
+                    UpdateRootStatus(ref xml);
+                    return xml;
                 }
 
             }

@@ -109,9 +109,9 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.Result
                         }
                         this.WriteAdditionalDataInformation();
                     }
-                    string rootStatus = CloseXmlWriter();
-                    UpdateRootStatus(ref rootStatus);
-                    return rootStatus;
+                    string xml = CloseXmlWriter();
+                    UpdateRootStatus(ref xml);
+                    return xml;
                 }
             }
             catch (Exception ex)
