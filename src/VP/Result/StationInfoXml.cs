@@ -192,7 +192,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.Result
 
         #endregion
 
-        #region Protected Methods
+        #region Private Methods
 
         /// <summary>
         /// Writes one Network element per MAC address found on each CPU, or on each

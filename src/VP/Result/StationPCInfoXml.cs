@@ -124,7 +124,7 @@ namespace Welbetor.IA.iPCS.ChronusENG.CIMAccessor.VP.Result
 
         #endregion
 
-        #region Protected Methods
+        #region Private Methods
 
         private void WriteOperationKeyboardInformation()
         {
